@@ -16,6 +16,7 @@ namespace Self_ReferenceHierarchy_TotalCount
             this.Exit += this.Application_Exit;
             this.UnhandledException += this.Application_UnhandledException;
             this.InitializeComponent();
+            this.ApplicationLifetimeObjects.Add(new WebContext());
         }
 
         private void Application_Startup(object sender, StartupEventArgs e)
