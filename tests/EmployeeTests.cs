@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using Self_ReferenceHierarchy_TotalCount.Web;
@@ -25,16 +26,17 @@ namespace Tests
         }
 
         [Fact]
-        public void SubordinatesNotifiesOnlyANewValue()
+        public void SubordinatesAndDataMembersNotifyOnlyANewValue()
         {
             Employee employee = new Employee();
-            int raised = 0;
-            ((INotifyPropertyChanged)employee).PropertyChanged += (sender, e) => raised += e.PropertyName == "Subordinates" ? 1 : 0;
+            List<string> raised = new List<string>();
+            ((INotifyPropertyChanged)employee).PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
 
             employee.Subordinates = 5;
             employee.Subordinates = 5;
+            employee.City = "Seattle";
 
-            Assert.Equal(1, raised);
+            Assert.Equal(new[] { "Subordinates", "City" }, raised);
         }
 
         [Fact]

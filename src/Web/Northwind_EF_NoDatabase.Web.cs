@@ -14,7 +14,7 @@ namespace Self_ReferenceHierarchy_TotalCount.Web
     /// The 'Employee' entity class.
     /// </summary>
     [DataContract(Namespace="http://schemas.datacontract.org/2004/07/Self_ReferenceHierarchy_TotalCount.Web")]
-    public sealed partial class Employee : Entity, INotifyPropertyChanged
+    public sealed partial class Employee : Entity
     {
         /// <summary>
         /// DataMember properties travel with the entity. Employee1 and Employees1 are XmlIgnore and
@@ -646,6 +646,7 @@ namespace Self_ReferenceHierarchy_TotalCount.Web
             var handler = PropertyChanged;
             if (handler != null)
                 handler(this, args);
+            this.RaisePropertyChanged(args.PropertyName);
         }
 
         /// <summary>
