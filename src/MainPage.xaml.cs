@@ -23,15 +23,15 @@ namespace Self_ReferenceHierarchy_TotalCount
         /// </summary>
         private void RadGridView1_RowLoaded(object sender, RowLoadedEventArgs e)
         {
-            GridViewRow r = e.Row as GridViewRow;
+            GridViewRow row = e.Row as GridViewRow;
             Employee employee = e.DataElement as Employee;
 
-            if (r != null && employee != null)
+            if (row != null && employee != null)
             {
                 // Rows with no direct reports get no expander, so an empty child grid is never
                 // offered.
-                r.IsExpandable = this.HasSubordinates(employee);
-                ((Employee)r.Item).Subordinates = GetSubordinates(r.Item as Employee);
+                row.IsExpandable = this.HasSubordinates(employee);
+                employee.Subordinates = this.GetSubordinates(employee);
             }
         }
 
